@@ -367,7 +367,7 @@ namespace ActualizaAplicacoesNET
         /// <summary>
         /// Both outputs are cleared first, so every early return or exception leaves them false.
         /// </summary>
-        private void VerificaNovasActualizacoes(ref bool exe, ref bool wact)
+        public void VerificaNovasActualizacoes(ref bool exe, ref bool wact)
         {
             exe = false;
             wact = false;
