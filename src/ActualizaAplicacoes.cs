@@ -276,22 +276,27 @@ namespace ActualizaAplicacoesNET
             Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.IP);          // usar em produção
             try
             {
-
+                socket.ReceiveTimeout = m_timeout;
                 socket.Connect(remoteIPAddress, m_portlocal);
                 if (socket.Connected)
                 {
-                    // The reply must arrive in a single Receive. A reply split across reads is
-                    // only partly deserialized, and the exception is caught, giving false.
+                    // The reply is read until the service closes the connection, as it may arrive
+                    // split across several reads.
                     string sendstr = String.Format("GETSUP:{0}.exe;{1}", filename, machinename);
                     byte[] enviado = System.Text.Encoding.Default.GetBytes(sendstr);
                     socket.Send(enviado);
 
                     byte[] recebido = new byte[socket.ReceiveBufferSize];
-                    socket.Receive(recebido);
+                    MemoryStream stream = new MemoryStream();
+                    int tamanho;
+                    while ((tamanho = socket.Receive(recebido)) > 0)
+                    {
+                        stream.Write(recebido, 0, tamanho);
+                    }
+                    stream.Position = 0;
 
                     // Deserializa	o recebido
                     XmlSerializer serializer = new XmlSerializer(typeof(FicheiroInformacao));
-                    MemoryStream stream = new MemoryStream(recebido);
                     FicheiroInformacao fi = (FicheiroInformacao)serializer.Deserialize(stream);
                     // Any positive status counts as an update being available; zero or negative
                     // means none.
@@ -386,7 +391,7 @@ namespace ActualizaAplicacoesNET
             Socket socket = new Socket(AddressFamily.InterNetwork, SocketType.Stream, ProtocolType.IP);          // usar em produção
             try 
             {
-                
+                socket.ReceiveTimeout = m_timeout;
                 socket.Connect(remoteIPAddress, m_portlocal);
                 if (socket.Connected)
                 {
@@ -395,11 +400,16 @@ namespace ActualizaAplicacoesNET
                     socket.Send(enviado);
 
                     byte[] recebido = new byte[socket.ReceiveBufferSize];
-                    socket.Receive(recebido);
+                    MemoryStream stream = new MemoryStream();
+                    int tamanho;
+                    while ((tamanho = socket.Receive(recebido)) > 0)
+                    {
+                        stream.Write(recebido, 0, tamanho);
+                    }
+                    stream.Position = 0;
 
                     // Deserializa	o recebido
                     XmlSerializer serializer = new XmlSerializer(typeof(FicheiroInformacao));
-                    MemoryStream stream = new MemoryStream(recebido);
                     FicheiroInformacao fi = (FicheiroInformacao)serializer.Deserialize(stream);
                     if (fi.status > 0)
                     {
@@ -452,20 +462,20 @@ namespace ActualizaAplicacoesNET
 
             foreach (string s in stversion)
             {
-                // Parts longer than three digits are not cut, so a part of 1000 or more shifts
-                // every later part and the text comparison stops matching the numbers.
-                sb.Append(s.PadLeft(3, '0'));
+                // Five digits hold any version part (at most 65535), so the text comparison
+                // matches the numbers.
+                sb.Append(s.PadLeft(5, '0'));
             }
 
             foreach (string s in nversion)
             {
-                nb.Append(s.PadLeft(3, '0'));
+                nb.Append(s.PadLeft(5, '0'));
             }
 
-            // With different part counts the shorter string is a prefix of the longer one: "1.2"
-            // vs "1.2.0" gives "001002" < "001002000", which counts as an update. Equal versions
-            // give false.
-            if (String.Compare(sb.ToString(), nb.ToString()) < 0)
+            // With different part counts the shorter one is completed with zero parts, so "1.2"
+            // and "1.2.0" are equal. Equal versions give false.
+            int tamanho = Math.Max(sb.Length, nb.Length);
+            if (String.Compare(sb.ToString().PadRight(tamanho, '0'), nb.ToString().PadRight(tamanho, '0')) < 0)
             {
                 ret = true;
             }

@@ -40,7 +40,7 @@ namespace ActualizaAplicacoesNET.Tests
         }
 
         /// <summary>
-        /// Põe este assembly (FileVersion 1.10.0.0) na partilha com o nome dado
+        /// Põe este assembly (FileVersion 1.10.1000.0) na partilha com o nome dado
         /// </summary>
         private void NaPartilha(string ficheiro)
         {
@@ -99,7 +99,8 @@ namespace ActualizaAplicacoesNET.Tests
 
         [Theory]
         [InlineData("1.9.0.0", true)]
-        [InlineData("1.10.0.0", false)]
+        [InlineData("1.10.999.0", true)]
+        [InlineData("1.10.1000.0", false)]
         public void VerificaNovasActualizacoesComparaComAVersaoDoServico(string versao, bool esperado)
         {
             NaPartilha("Contabilidade.exe");
@@ -120,7 +121,7 @@ namespace ActualizaAplicacoesNET.Tests
             bool exe = true;
             bool wact = false;
 
-            Aplicacao("1.10.0.0").VerificaNovasActualizacoes(ref exe, ref wact);
+            Aplicacao("1.10.1000.0").VerificaNovasActualizacoes(ref exe, ref wact);
 
             Assert.False(exe);
             Assert.True(wact);
