@@ -342,14 +342,14 @@ namespace ActualizaAplicacoesNET
                 if (TestaSocket())
                 {
                     // Builds the UNC path \\<ipaddress>\JALRIDOR_ActualizacoesServer\<app>.exe.
-                    string pathfilehash = String.Format(@"\\{0}\{1}\{2}.exe", m_ipaddress, "JALRIDOR_ActualizacoesServer", m_appfilename);
+                    string pathfile = String.Format(@"\\{0}\{1}\{2}.exe", m_ipaddress, "JALRIDOR_ActualizacoesServer", m_appfilename);
                     try
                     {
 
                         // A missing file or an unreachable share throws and gives false. A file
                         // without version info gives a null FileVersion; the comparison then
                         // throws and is also caught.
-                        FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(pathfilehash);
+                        FileVersionInfo fvi = FileVersionInfo.GetVersionInfo(pathfile);
                         if (CheckParaActualizacao(m_appversion, fvi.FileVersion))
                         {
                             ret = true;
