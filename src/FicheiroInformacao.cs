@@ -1,7 +1,4 @@
 using System;
-using System.Windows.Forms;
-using System.Xml.Serialization;
-using System.Resources;
 
 
 namespace ActualizaAplicacoesNET
@@ -23,5 +20,5 @@ namespace ActualizaAplicacoesNET
         public DateTime data;
         public int suporte;
         public int wactualizacoes;
-    };
+    }
 }
