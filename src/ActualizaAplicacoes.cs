@@ -4,7 +4,6 @@ using System.Windows.Forms;
 
 using System.Net;
 using System.Net.Sockets;
-using ActualizaAplicacoesNET.Properties;
 using System.Xml.Serialization;
 using System.Xml;
 using System.IO;
@@ -130,7 +129,7 @@ namespace ActualizaAplicacoesNET
                 socket.Connect(remoteIPAddress, m_portlocal);
                 if (socket.Connected)
                 {
-                    string sendstr = String.Format("TESTAR:");
+                    string sendstr = "TESTAR:";
                     byte[] enviado = System.Text.Encoding.Default.GetBytes(sendstr);
                     socket.Send(enviado);
 
@@ -138,7 +137,7 @@ namespace ActualizaAplicacoesNET
                 }
 
             }
-            catch (Exception exp)
+            catch (Exception)
             {
                 if (socket.Connected)
                 {
@@ -203,7 +202,7 @@ namespace ActualizaAplicacoesNET
                             }
 
                         }
-                        catch (Exception exp)
+                        catch (Exception)
                         {
                             if (socket.Connected)
                             {
@@ -240,7 +239,7 @@ namespace ActualizaAplicacoesNET
                             }
 
                         }
-                        catch (Exception exp)
+                        catch (Exception)
                         {
                             if (socket.Connected)
                             {
@@ -311,7 +310,7 @@ namespace ActualizaAplicacoesNET
                 }
 
             }
-            catch (Exception exp)
+            catch (Exception)
             {
                 if (socket.Connected)
                 {
@@ -332,9 +331,6 @@ namespace ActualizaAplicacoesNET
         private bool ExisteUpdateEXE()
         {
             bool ret = false;
-
-            // Nome de Máquina
-            string machinename = Environment.MachineName;
 
             try
             {
@@ -433,7 +429,7 @@ namespace ActualizaAplicacoesNET
                 }
 
             }
-            catch (Exception exp)
+            catch (Exception)
             {
                 if (socket.Connected)
                 {
